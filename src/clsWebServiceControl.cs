@@ -141,7 +141,7 @@ namespace WelriRa
       }
       catch (Exception ex)
       {
-        clsUtil.IsVeraltet = ex is ActionNotSupportedException;
+        clsUtil.IsVeraltet |= ex is ActionNotSupportedException;
 
         throw;
       }
@@ -170,7 +170,7 @@ namespace WelriRa
       }
       catch (Exception ex)
       {
-        clsUtil.IsVeraltet = ex is ActionNotSupportedException;
+        clsUtil.IsVeraltet |= ex is ActionNotSupportedException;
 
         throw;
       }
@@ -197,7 +197,7 @@ namespace WelriRa
       }
       catch (Exception ex)
       {
-        clsUtil.IsVeraltet = ex is ActionNotSupportedException;
+        clsUtil.IsVeraltet |= ex is ActionNotSupportedException;
 
         throw;
       }
@@ -224,7 +224,7 @@ namespace WelriRa
       }
       catch (Exception ex)
       {
-        clsUtil.IsVeraltet = ex is ActionNotSupportedException;
+        clsUtil.IsVeraltet |= ex is ActionNotSupportedException;
 
         throw;
       }

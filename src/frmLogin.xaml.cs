@@ -63,7 +63,7 @@ namespace WelriRa
                     await DisplayAlert("Ungültige Personalnummer", "Bitte geben Sie eine gültige Personalnummer ein.", "OK");
                     txtPersonalnummer.Focus();
                     txtPersonalnummer.CursorPosition = 0;
-                    txtPersonalnummer.SelectionLength = txtPersonalnummer.Text.Length;
+                    txtPersonalnummer.SelectionLength = txtPersonalnummer.Text?.Length ?? 0;
                     return;
                 }
 

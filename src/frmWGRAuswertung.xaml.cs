@@ -387,17 +387,17 @@ namespace WelriRa
                 });
 
                 // Seite anzeigen
-                if (FilialenKumuliert)
+                if (!FilialenKumuliert)
                 {
-                    // With the switch on, the collected branches go to a page that lists them; one
-                    // entry per branch pair read above.
+                    // With the switch off, the server answers one pair per branch; they go to a
+                    // page that lists them, one entry per branch pair read above.
                     await Navigation.PushAsync(new frmWGRAuswertungFiliale(dicWGRAuswertung));
                 }
                 else
                 {
-                    // Without the switch only the first branch entry is shown. With no tables
-                    // returned FirstOrDefault yields a default pair and the page receives null key
-                    // and value.
+                    // With the switch on, the server answers one pair for all chosen branches,
+                    // which is shown directly. With no tables returned FirstOrDefault yields a
+                    // default pair and the page receives null key and value.
                     await Navigation.PushAsync(new frmWGRAuswertungShow(dicWGRAuswertung.FirstOrDefault().Key, dicWGRAuswertung.FirstOrDefault().Value, false));
                 }
             }

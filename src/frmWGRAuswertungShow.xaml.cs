@@ -1,5 +1,3 @@
-using WelriRa.Loadingpages;
-using WelriRa.Loadingpages.Options;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
