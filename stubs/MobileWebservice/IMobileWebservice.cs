@@ -1,5 +1,7 @@
 // Stand-in for the reporting server: the SOAP contract as the app's client calls it (namespace
 // http://tempuri.org/, the client's operation and parameter names), synchronous operations only.
+// The branch and product-group filters are List<int> where the client sends int[]: the same XML,
+// and SoapCore reads the client's nil ("all") as a null list, where it refuses a nil array.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

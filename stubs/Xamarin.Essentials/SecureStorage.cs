@@ -34,9 +34,6 @@ namespace Xamarin.Essentials
 
         public static Task SetAsync(string key, string value)
         {
-            if (value == null)
-                throw new ArgumentNullException(nameof(value));
-
             lock (Sperre)
             {
                 XElement daten = Laden();
