@@ -79,7 +79,6 @@ namespace FormsPlatform
                     e.Page.SendDisappearing();
                     Einblenden(navigation.CurrentPage);
                 };
-                navigation.IsPlatformEnabled = true;
             }
             Einblenden(pSeite);
         }
