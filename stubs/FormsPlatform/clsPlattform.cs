@@ -170,6 +170,8 @@ namespace FormsPlatform
             foreach (Element element in Elemente(pSeite))
             {
                 string name = string.IsNullOrEmpty(element.StyleId) ? "" : element.StyleId + ": ";
+                if (element.Parent is ViewCell)
+                    text.AppendLine("--- #" + ++zeile);
                 switch (element)
                 {
                     case Label label when !string.IsNullOrEmpty(label.Text):
@@ -197,8 +199,6 @@ namespace FormsPlatform
                         zeile = 0;
                         break;
                 }
-                if (element.Parent is ViewCell)
-                    text.AppendLine("--- #" + ++zeile);
             }
             return text.ToString();
         }
