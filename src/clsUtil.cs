@@ -75,7 +75,7 @@ namespace WelriRa
 
         fehlerText = "In der WelriRa ist folgendes Problem aufgetreten:" + Environment.NewLine + fehlerText;
 
-        // The update hint is only added when the last server call flagged a version mismatch.
+        // The update hint is added when the version check at sign-in, or any later server call the server does not know, flagged a version mismatch.
         if (IsVeraltet)
         {
           fehlerText = fehlerText + Environment.NewLine + Environment.NewLine
