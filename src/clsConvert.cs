@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace WelriRa
 {
@@ -56,10 +57,10 @@ namespace WelriRa
 
         if (pValue != null && pValue != DBNull.Value)
         {
-          // A '.' is turned into ',' before parsing with the current culture. The result is
-          // rounded to two decimals away from zero, so 1.125 becomes 1.13. Text that does not
-          // parse yields 0.
-          if (double.TryParse(pValue.ToString().Replace('.',','), out result))
+          // A '.' is turned into ',' before parsing with the German culture, whatever the device's
+          // culture is. The result is rounded to two decimals away from zero, so 1.125 becomes
+          // 1.13. Text that does not parse yields 0.
+          if (double.TryParse(pValue.ToString().Replace('.',','), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.GetCultureInfo("de-DE"), out result))
             result = Math.Round(result, 2, MidpointRounding.AwayFromZero);
           }
 

@@ -65,9 +65,10 @@ namespace WelriRa
             catch (Exception ex)
             {
                 // If the initial data cannot be loaded, the page closes itself, because the
-                // lookups in Appearing rely on these lists.
+                // lookups in Appearing rely on these lists. While it is constructed it is not
+                // pushed yet, so it closes as soon as it appears.
                 clsUtil.DoExceptionHandling(ex, this);
-                Navigation.PopAsync();
+                Appearing += (s, e) => Navigation.PopAsync();
             }
         }
 

@@ -80,8 +80,9 @@ namespace WelriRa
             {
                 clsUtil.DoExceptionHandling(ex, this);
                 // On load failure the page removes itself, since every list below would be empty
-                // or null.
-                Navigation.PopAsync();
+                // or null. It is not pushed yet while it is constructed, so it goes as soon as it
+                // appears.
+                Appearing += (s, e) => Navigation.PopAsync();
             }
         }
 

@@ -76,8 +76,8 @@ namespace WelriRa
 			{
 				// Fehler behandeln
 				clsUtil.DoExceptionHandling(excep, this);
-				// Seite schließen
-				Navigation.PopAsync();
+				// Seite schließen, sobald sie erscheint (beim Laden ist sie noch nicht geöffnet)
+				Appearing += (s, e) => Navigation.PopAsync();
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using Xamarin.Forms;
 using Xunit;
@@ -125,6 +126,18 @@ namespace WelriRa.Tests
             zeile["MWSTSatzVoll"] = "19";
 
             Assert.Equal(250, clsKassenabschluss.ConvertToAbschluss(zeile).GesamtNetto, 9);
+
+            // the same on a phone set to English, where a comma groups thousands
+            CultureInfo bisher = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.Equal(250, clsKassenabschluss.ConvertToAbschluss(zeile).GesamtNetto, 9);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = bisher;
+            }
         }
     }
 }

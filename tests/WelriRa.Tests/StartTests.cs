@@ -23,5 +23,20 @@ namespace WelriRa.Tests
             Assert.Equal("kasse2", login.FindByName<Entry>("txtPasswort").Text);
             Assert.True(login.FindByName<CheckBox>("chkAnmeldeDatenSpeichern").IsChecked);
         }
+
+        [Fact]
+        public void Start_AuswertungOhneServer_MeldungUndStartseiteBleibtOben()
+        {
+            clsTestUmgebung.Anmelden();
+            clsTestUmgebung.ServerStoppen();
+
+            foreach (string auswertung in new[] { "Kassenabschluss", "Warengruppen-Auswertung", "Zeitliche Auswertung" })
+            {
+                int bisher = clsTestUmgebung.AnzahlMeldungen;
+                clsTestUmgebung.Bedienen(auswertung);
+                Assert.Equal("Fehler", clsTestUmgebung.MeldungAbwarten(bisher).Item1);
+                Assert.IsType<frmStart>(FormsPlatform.clsPlattform.AktuelleSeite);
+            }
+        }
     }
 }

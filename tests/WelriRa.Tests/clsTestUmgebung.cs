@@ -28,10 +28,15 @@ namespace WelriRa.Tests
             Server.StartAsync().Wait();
         }
 
-        internal static void ServerNeuStarten()
+        internal static void ServerStoppen()
         {
             Server.StopAsync().Wait();
             Server = null;
+        }
+
+        internal static void ServerNeuStarten()
+        {
+            ServerStoppen();
             ServerStarten();
         }
 
