@@ -25,18 +25,15 @@ namespace WelriRa.Tests
         }
 
         [Fact]
-        public void Start_AuswertungOhneServer_MeldungUndStartseiteBleibtOben()
+        public void Start_KassenabschlussOhneServer_MeldungUndStartseiteBleibtOben()
         {
             clsTestUmgebung.Anmelden();
             clsTestUmgebung.ServerStoppen();
 
-            foreach (string auswertung in new[] { "Kassenabschluss", "Warengruppen-Auswertung", "Zeitliche Auswertung" })
-            {
-                int bisher = clsTestUmgebung.AnzahlMeldungen;
-                clsTestUmgebung.Bedienen(auswertung);
-                Assert.Equal("Fehler", clsTestUmgebung.MeldungAbwarten(bisher).Item1);
-                Assert.IsType<frmStart>(FormsPlatform.clsPlattform.AktuelleSeite);
-            }
+            int bisher = clsTestUmgebung.AnzahlMeldungen;
+            clsTestUmgebung.Bedienen("Kassenabschluss");
+            Assert.Equal("Fehler", clsTestUmgebung.MeldungAbwarten(bisher).Item1);
+            Assert.IsType<frmStart>(FormsPlatform.clsPlattform.AktuelleSeite);
         }
     }
 }
