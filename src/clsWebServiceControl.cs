@@ -45,10 +45,10 @@ namespace WelriRa
       try
       {
         MessageHeader h = new MessageHeader<string>(SessionID).GetUntypedHeader("session", "ns");
-        OperationContext.Current = new OperationContext((IContextChannel)client.InnerChannel);
+        OperationContext.Current = new OperationContext(client.InnerChannel);
         OperationContext.Current.OutgoingMessageHeaders.Add(h);
 
-        ((IContextChannel)client.InnerChannel).OperationTimeout = TimeSpan.FromMinutes(pTimeOutInMinuten);
+        client.InnerChannel.OperationTimeout = TimeSpan.FromMinutes(pTimeOutInMinuten);
 
       }
       catch (Exception)
@@ -105,12 +105,12 @@ namespace WelriRa
     {
       try
       {
-        ((IContextChannel)client.InnerChannel).OperationTimeout = TimeSpan.FromMinutes(1);
+        client.InnerChannel.OperationTimeout = TimeSpan.FromMinutes(1);
 
         Version serverVersion = new Version(client.GetAndroidAppVersion());
         Version localVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
-        clsUtil.IsVeraltet = serverVersion != localVersion ? true : false;
+        clsUtil.IsVeraltet = serverVersion != localVersion;
       }
       catch (Exception ex)
       {
