@@ -45,7 +45,7 @@ namespace WelriRa
                 {
                     // Both buttons share this handler; any sender other than cmdAlle unticks every
                     // entry.
-                    eintrag.Selected = sender == cmdAlle ? true : false;
+                    eintrag.Selected = sender == cmdAlle;
                 }
             }
             catch (Exception ex)
@@ -64,7 +64,7 @@ namespace WelriRa
 
                 foreach (var eintrag in lvMehrfachauswahl.ItemsSource as List<MehrfachauswahlEintrag>)
                 {
-                    if (eintrag.Selected ==true)
+                    if (eintrag.Selected)
                     {
                         listSchluessel.Add(new Tuple<clsEnum.MehrfachauswahlTyp, int>(Auswahltyp, eintrag.Schluessel));
                     }

@@ -107,7 +107,7 @@ namespace WelriRa
                 }
                 else
                 {
-                    int FilialID = Convert.ToInt32(frmMehrfachauswahl.listSchluessel.Where(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale).First().Item2);
+                    int FilialID = frmMehrfachauswahl.listSchluessel.Where(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale).First().Item2;
                     // First() throws if the stored ID is not in the loaded list; the catch below
                     // only reports it.
                     this.cmdFilialen.Text = this.listFilialen.Where(f => f.FilialID == FilialID).First().ToString();
@@ -125,7 +125,7 @@ namespace WelriRa
                 }
                 else
                 {
-                    int WGRID = Convert.ToInt32(frmMehrfachauswahl.listSchluessel.Where(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Warengruppe).First().Item2);
+                    int WGRID = frmMehrfachauswahl.listSchluessel.Where(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Warengruppe).First().Item2;
                     this.cmdWarengruppen.Text = this.listWarengruppen.Where(w => w.WGRID == WGRID).First().ToString();
                 }
 
@@ -228,16 +228,15 @@ namespace WelriRa
                 clsEnum.MehrfachauswahlTyp mehrfachauswahlTyp = sender == this.cmdFilialen ? clsEnum.MehrfachauswahlTyp.Filiale : clsEnum.MehrfachauswahlTyp.Warengruppe;
 
                 // Handelt es sich um die Erstauswahl (also noch nicht in der Liste vorhanden)
-                bool blnErstauswahl = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == mehrfachauswahlTyp) == null ? true : false;
+                bool blnErstauswahl = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == mehrfachauswahlTyp) == null;
 
                 // Filiale wurde angeklickt
                 if (sender == this.cmdFilialen)
                 {
                     foreach (clsFiliale Filiale in this.listFilialen)
                     {
-                        // The ternary binds after the ||, so the condition as a whole is checked:
-                        // either first selection or the ID is already stored.
-                        bool blnIsChecked = blnErstauswahl || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale && t.Item2 == Filiale.FilialID) != null ? true : false;
+                        // Ticked on the first selection, or when the ID is already stored.
+                        bool blnIsChecked = blnErstauswahl || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale && t.Item2 == Filiale.FilialID) != null;
                         listMehrfachauswahlWerte.Add(new Tuple<string, int, bool> (Filiale.ToString(), Filiale.FilialID, blnIsChecked));
                     }
                 }
@@ -246,7 +245,7 @@ namespace WelriRa
                 {
                     foreach (clsWarengruppe Warengruppe in this.listWarengruppen)
                     {
-                        bool blnIsChecked = blnErstauswahl || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Warengruppe && t.Item2 == Warengruppe.WGRID) != null ? true : false;
+                        bool blnIsChecked = blnErstauswahl || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Warengruppe && t.Item2 == Warengruppe.WGRID) != null;
                         listMehrfachauswahlWerte.Add(new Tuple<string, int, bool>(Warengruppe.ToString(), Warengruppe.WGRID, blnIsChecked));
                     }
                 }

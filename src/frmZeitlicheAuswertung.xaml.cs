@@ -137,7 +137,7 @@ namespace WelriRa
 				}
 
 				// Verkaeufer
-				if (frmEinfachauswahl.dicSchluessel.ContainsKey(clsEnum.EinfachauswahlTyp.Verkaeufer) == true && frmEinfachauswahl.dicSchluessel[clsEnum.EinfachauswahlTyp.Verkaeufer] != "0")
+				if (frmEinfachauswahl.dicSchluessel.ContainsKey(clsEnum.EinfachauswahlTyp.Verkaeufer) && frmEinfachauswahl.dicSchluessel[clsEnum.EinfachauswahlTyp.Verkaeufer] != "0")
 				{
 					// First throws if the stored personnel number is not in the loaded list; the
 					// catch below reports that and leaves the caption as it was.
@@ -149,7 +149,7 @@ namespace WelriRa
 				}
 
 				// Kasse
-				if (frmEinfachauswahl.dicSchluessel.ContainsKey(clsEnum.EinfachauswahlTyp.Kasse) == true && frmEinfachauswahl.dicSchluessel[clsEnum.EinfachauswahlTyp.Kasse] != "0")
+				if (frmEinfachauswahl.dicSchluessel.ContainsKey(clsEnum.EinfachauswahlTyp.Kasse) && frmEinfachauswahl.dicSchluessel[clsEnum.EinfachauswahlTyp.Kasse] != "0")
 				{
 					cmdKassen.Text = listKassen.First(k => k.KasseID == Convert.ToInt32(frmEinfachauswahl.dicSchluessel[clsEnum.EinfachauswahlTyp.Kasse])).ToString();
 				}
@@ -247,7 +247,7 @@ namespace WelriRa
 				// Auswahl-Typ
 				clsEnum.MehrfachauswahlTyp AuswahlTyp = (sender == cmdFilialen) ? clsEnum.MehrfachauswahlTyp.Filiale : clsEnum.MehrfachauswahlTyp.Wochentag;
 				// Aktueller Wert vorhanden (Alle)?
-				bool AlleVorhanden = (frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == AuswahlTyp) == null) ? true : false;
+				bool AlleVorhanden = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == AuswahlTyp) == null;
 
 				// Filialen
 				if (sender == cmdFilialen)
@@ -256,7 +256,7 @@ namespace WelriRa
 					foreach (clsFiliale Filiale in listFilialen)
 					{
 						// Aktueller Wert vorhanden?
-						bool ValueAvailable = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => (int)t.Item1 == (int)clsEnum.MehrfachauswahlTyp.Filiale && t.Item2 == Filiale.FilialID) != null) ? true : false;
+						bool ValueAvailable = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale && t.Item2 == Filiale.FilialID) != null;
 						// Schlüssel wird hinzugefügt
 						listSchluessel.Add(new Tuple<string, int, bool>(Filiale.ToString(), Filiale.FilialID, ValueAvailable));
 					}
@@ -265,13 +265,13 @@ namespace WelriRa
 				else if (sender == cmdWochentage)
 				{
 					// Aktueller Wert vorhanden?
-					bool ValueAvailableMonday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 1) != null) ? true : false;
-					bool ValueAvailableTuesday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 2) != null) ? true : false;
-					bool ValueAvailableWednesday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 3) != null) ? true : false;
-					bool ValueAvailableThursday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 4) != null) ? true : false;
-					bool ValueAvailableFriday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 5) != null) ? true : false;
-					bool ValueAvailableSaturday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 6) != null) ? true : false;
-					bool ValueAvailableSunday = (AlleVorhanden == true || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 7) != null) ? true : false;
+					bool ValueAvailableMonday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 1) != null;
+					bool ValueAvailableTuesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 2) != null;
+					bool ValueAvailableWednesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 3) != null;
+					bool ValueAvailableThursday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 4) != null;
+					bool ValueAvailableFriday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 5) != null;
+					bool ValueAvailableSaturday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 6) != null;
+					bool ValueAvailableSunday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 7) != null;
 					// Auswahlelemente speichern
 					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Montag.ToString(), 1, ValueAvailableMonday));
 					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Dienstag.ToString(), 2, ValueAvailableTuesday));
