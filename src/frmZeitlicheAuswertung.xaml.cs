@@ -265,21 +265,21 @@ namespace WelriRa
 				else if (sender == cmdWochentage)
 				{
 					// Aktueller Wert vorhanden?
-					bool ValueAvailableMonday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 1) != null;
-					bool ValueAvailableTuesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 2) != null;
-					bool ValueAvailableWednesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 3) != null;
-					bool ValueAvailableThursday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 4) != null;
-					bool ValueAvailableFriday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 5) != null;
-					bool ValueAvailableSaturday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 6) != null;
-					bool ValueAvailableSunday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 7) != null;
+					bool ValueAvailableMonday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Montag) != null;
+					bool ValueAvailableTuesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Dienstag) != null;
+					bool ValueAvailableWednesday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Mittwoch) != null;
+					bool ValueAvailableThursday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Donnerstag) != null;
+					bool ValueAvailableFriday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Freitag) != null;
+					bool ValueAvailableSaturday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Samstag) != null;
+					bool ValueAvailableSunday = AlleVorhanden || frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Sonntag) != null;
 					// Auswahlelemente speichern
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Montag.ToString(), 1, ValueAvailableMonday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Dienstag.ToString(), 2, ValueAvailableTuesday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Mittwoch.ToString(), 3, ValueAvailableWednesday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Donnerstag.ToString(), 4, ValueAvailableThursday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Freitag.ToString(), 5, ValueAvailableFriday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Samstag.ToString(), 6, ValueAvailableSaturday));
-					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Sonntag.ToString(), 7, ValueAvailableSunday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Montag.ToString(), (int)clsEnum.Wochentag.Montag, ValueAvailableMonday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Dienstag.ToString(), (int)clsEnum.Wochentag.Dienstag, ValueAvailableTuesday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Mittwoch.ToString(), (int)clsEnum.Wochentag.Mittwoch, ValueAvailableWednesday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Donnerstag.ToString(), (int)clsEnum.Wochentag.Donnerstag, ValueAvailableThursday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Freitag.ToString(), (int)clsEnum.Wochentag.Freitag, ValueAvailableFriday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Samstag.ToString(), (int)clsEnum.Wochentag.Samstag, ValueAvailableSaturday));
+					listSchluessel.Add(new Tuple<string, int, bool>(clsEnum.Wochentag.Sonntag.ToString(), (int)clsEnum.Wochentag.Sonntag, ValueAvailableSunday));
 				}
 				// Mehrfachauswahl aufrufen
 				await this.Navigation.PushAsync(new frmMehrfachauswahl(AuswahlTyp, listSchluessel));
@@ -362,13 +362,13 @@ namespace WelriRa
 					if (cmdWochentage.Text != "Alle")
 					{
 						// Wochentage holen
-						Wochentage[0] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 1) != null;
-						Wochentage[1] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 2) != null;
-						Wochentage[2] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 3) != null;
-						Wochentage[3] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 4) != null;
-						Wochentage[4] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 5) != null;
-						Wochentage[5] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 6) != null;
-						Wochentage[6] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == 7) != null;
+						Wochentage[0] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Montag) != null;
+						Wochentage[1] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Dienstag) != null;
+						Wochentage[2] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Mittwoch) != null;
+						Wochentage[3] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Donnerstag) != null;
+						Wochentage[4] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Freitag) != null;
+						Wochentage[5] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Samstag) != null;
+						Wochentage[6] = frmMehrfachauswahl.listSchluessel.FirstOrDefault(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Wochentag && t.Item2 == (int)clsEnum.Wochentag.Sonntag) != null;
 					}
 					// Verkaeufer auswählen?
 					if (cmdVerkaeufer.Text != "Alle")
