@@ -37,7 +37,7 @@ namespace WelriRa
 
 
 
-                clsWGRAuswertungWarengruppe neueWarengruppe = new clsWGRAuswertungWarengruppe()
+                return new clsWGRAuswertungWarengruppe()
                 {
                     Warengruppe = pDataRow["Warengruppe"].ToString(),
                     Mehrwertsteuer = mwst.ToString() + " % | " + Math.Round((clsConvert.ToDouble(pDataRow["Umsatz"]) * mwst) / (100 + mwst), 2, MidpointRounding.AwayFromZero).ToString("0.00") + " €",
@@ -45,7 +45,6 @@ namespace WelriRa
                     Umsatz = clsConvert.ToDouble(pDataRow["Umsatz"]),
                     Artikelanzahl = clsConvert.ToDouble(pDataRow["Anzahl"])
                 };
-                return neueWarengruppe;
             }
             catch (Exception)
             {

@@ -31,7 +31,7 @@ namespace WelriRa
                 }
 
 
-                clsZeitlicheAuswertung neueWarengruppe = new clsZeitlicheAuswertung()
+                return new clsZeitlicheAuswertung()
                 {
                     Zeitraum = pDataRow["Zeitraum"].ToString(),
                     Kundenanzahl = clsConvert.ToInt32(pDataRow["Kunden"]),
@@ -39,7 +39,6 @@ namespace WelriRa
                     Prozent = clsConvert.ToDouble(pDataRow["Prozent"]),
 
                 };
-                return neueWarengruppe;
             }
             catch (Exception)
             {
