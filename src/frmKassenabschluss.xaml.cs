@@ -276,12 +276,12 @@ namespace WelriRa
                 //Filiale
                 if (cmdFilialen.Text != "Alle")
                 {
-                    List<int> listBoxen = new List<int>();
+                    List<int> listFilialIDs = new List<int>();
                     foreach (Tuple<clsEnum.MehrfachauswahlTyp, int> items in frmMehrfachauswahl.listSchluessel.Where(t => t.Item1 == clsEnum.MehrfachauswahlTyp.Filiale))
                     {
-                        listBoxen.Add(items.Item2);
+                        listFilialIDs.Add(items.Item2);
                     }
-                    FilialIDs = listBoxen.ToArray();
+                    FilialIDs = listFilialIDs.ToArray();
                 }
 
                 //PersNr
